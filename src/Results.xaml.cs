@@ -87,6 +87,7 @@ namespace WhichFlag
             {
                 return 1;
             }
+            if (usedFlags.Count() == 0) return 0;
             WhichFlag.ResultsFlag rf = new WhichFlag.ResultsFlag();
 
             Boolean correct = true;
