@@ -57,8 +57,9 @@ namespace WhichFlag.Tests
             player.Do("wait 3480");
             Assert.Contains("Image content/clockhand.png at 690,10 angle 354", player.Show());
             player.Do("wait 61");
-            Assert.Contains("TextBlock \"You scored 1/2\" at 50,40", player.Show());
-            Assert.Contains("TextBlock \"It took you 60 seconds\" at 50,70", player.Show());
+            string[] results = player.Show();
+            Assert.Contains("TextBlock \"You scored 1/2\" at 50,40", results);
+            Assert.Contains("TextBlock \"It took you 60 seconds\" at 50,70", results);
         }
 
         [Fact]
@@ -94,9 +95,10 @@ namespace WhichFlag.Tests
             Player player = new Player();
             player.ToMenu();
             player.Do("click 200 300", "wait 3610");
-            Assert.Contains("TextBlock \"You scored 0/0\" at 50,40", player.Show());
-            Assert.Contains("TextBlock \"0%\" at 50,100", player.Show());
-            Assert.Contains("TextBlock \"End Score 0\" at 50,130", player.Show());
+            string[] results = player.Show();
+            Assert.Contains("TextBlock \"You scored 0/0\" at 50,40", results);
+            Assert.Contains("TextBlock \"0%\" at 50,100", results);
+            Assert.Contains("TextBlock \"End Score 0\" at 50,130", results);
             Assert.Equal("", console.ToString());
         }
 
@@ -133,8 +135,9 @@ namespace WhichFlag.Tests
                     player.Do("wait 3600");
 
                     player.Do("click 300 215", "wait 1");
-                    Assert.Contains("TextBlock \"Enter a name of 1 to 20 letters or digits\" at 50,240", player.Show());
-                    Assert.DoesNotContain("TextBlock \"Sending your score\" at 50,240", player.Show());
+                    string[] refused = player.Show();
+                    Assert.Contains("TextBlock \"Enter a name of 1 to 20 letters or digits\" at 50,240", refused);
+                    Assert.DoesNotContain("TextBlock \"Sending your score\" at 50,240", refused);
 
                     player.Do("click 100 215", "type Alice", "click 300 215", "wait 1");
                     string[] sending = player.Show();

@@ -53,9 +53,10 @@ namespace WhichFlag.Tests
         {
             for (int tries = 0; tries < 1000; tries++)
             {
-                if (done(Show()))
+                string[] screen = Show();
+                if (done(screen))
                 {
-                    return Show();
+                    return screen;
                 }
                 Plugin.Frame();
                 Thread.Sleep(10);
