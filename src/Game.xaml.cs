@@ -54,7 +54,7 @@ namespace WhichFlag
         public void assignflags()
         {
 
-            if (usedflags.Count() < flags.flags.Count()-1)
+            if (usedflags.Count() < flags.flags.Count())
             {
                 Random rndGen = new Random();
                 bool cont = false;
@@ -67,7 +67,7 @@ namespace WhichFlag
                         while (!set)
                         {
                         
-                            int x = rndGen.Next(flags.flags.Count() - 1);
+                            int x = rndGen.Next(flags.flags.Count());
                             set = true;
                          
                             for (int j = 0; j < 6; j++)

@@ -125,7 +125,7 @@ namespace WhichFlag
 
         private void submitHighscore_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            Regex regex = new Regex(@"[a-zA-Z0-9]{1,20}");
+            Regex regex = new Regex(@"^[a-zA-Z0-9]{1,20}$");
             if (regex.IsMatch(textboxName.Text) && textboxName.Text.Length <= 20 && textboxName.Text.Length >= 1)
             {
                 errorText.Visibility = Visibility.Collapsed;

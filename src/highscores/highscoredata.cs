@@ -48,7 +48,7 @@ namespace WhichFlag.highscores
                         {
                             if (m2_i < 10)
                             {
-                                Names[m2_i] = xmlReader.ReadInnerXml();
+                                Names[m2_i] = xmlReader.ReadString();
                             }
                             m2_i++;
                         }
@@ -56,7 +56,7 @@ namespace WhichFlag.highscores
                         {
                             if (m_i < 10)
                             {
-                                Score[m_i] = xmlReader.ReadInnerXml();
+                                Score[m_i] = xmlReader.ReadString();
                             }
                             m_i++;
                         }

@@ -24,7 +24,7 @@ app.MapGet("/games/silverlightgamesget79865.php", (string game) =>
     {
         IEnumerable<XElement> best = scores.Where(s => s.Game == game).OrderByDescending(s => s.Score).Take(10)
             .Select(s => new XElement("entry", new XElement("name", s.Name), new XElement("score", s.Score)));
-        return Results.Text(new XElement("highscores", best).ToString(), "text/xml");
+        return Results.Text(new XElement("highscores", best).ToString(SaveOptions.DisableFormatting), "text/xml");
     }
 });
 

@@ -69,12 +69,12 @@ namespace WhichFlag.Tests
             player.ToMenu();
             player.Do("click 200 300", "wait 1");
             string missed = player.Answer(false);
-            string[] right = Enumerable.Range(0, 60).Select(i => player.Answer(true)).ToArray();
+            string[] right = Enumerable.Range(0, 61).Select(i => player.Answer(true)).ToArray();
             string[] results = player.Show();
-            Assert.Contains("TextBlock \"You scored 60/61\" at 50,40", results);
+            Assert.Contains("TextBlock \"You scored 61/62\" at 50,40", results);
             Assert.Contains("TextBlock \"It took you 2 seconds\" at 50,70", results);
             Assert.Contains("TextBlock \"98%\" at 50,100", results);
-            Assert.Contains("TextBlock \"End Score 769\" at 50,130", results);
+            Assert.Contains("TextBlock \"End Score 779\" at 50,130", results);
 
             player.Do("wait 300");
             results = player.Show();
