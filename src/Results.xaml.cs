@@ -104,7 +104,6 @@ namespace WhichFlag
                 if (displayResults[displayResults.Count() - 1].location.X <= 600 && displayResults[displayResults.Count() - 1].flagId != usedFlags[usedFlags.Count() - 1])
                 {
                     curLoc++;
-                    double test = displayResults[displayResults.Count() - 1].location.X;
                     if (failedFlags.Contains(usedFlags[curLoc])) correct = false;
                     rf.setup(usedFlags[curLoc], flags.flags[usedFlags[curLoc]], correct, new Point(810, 300), new Point(-1, 0));
                     displayResults.Add(rf);

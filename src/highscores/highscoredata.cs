@@ -82,10 +82,6 @@ namespace WhichFlag.highscores
 
         private void dataCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            if (e.Error == null)
-            {
-                string str = e.Result;
-            }
             sending = false;
         }
     }
