@@ -37,8 +37,8 @@ namespace WhichFlag.highscores
                 // Xml code
                 StringReader sr = new StringReader(e.Result);
                 XmlReader xmlReader = XmlReader.Create(sr);
-                int m_i = 0;
-                int m2_i = 0;
+                int scoreIndex = 0;
+                int nameIndex = 0;
 
                 while (xmlReader.Read())
                 {
@@ -46,19 +46,19 @@ namespace WhichFlag.highscores
                     {
                         if (xmlReader.Name == "name")
                         {
-                            if (m2_i < 10)
+                            if (nameIndex < 10)
                             {
-                                Names[m2_i] = xmlReader.ReadString();
+                                Names[nameIndex] = xmlReader.ReadString();
                             }
-                            m2_i++;
+                            nameIndex++;
                         }
                         else if (xmlReader.Name == "score")
                         {
-                            if (m_i < 10)
+                            if (scoreIndex < 10)
                             {
-                                Score[m_i] = xmlReader.ReadString();
+                                Score[scoreIndex] = xmlReader.ReadString();
                             }
-                            m_i++;
+                            scoreIndex++;
                         }
                     }
                 }
